@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// ゲーム全体の管理 : VideoReward がタグ "GameManager" から探す
+public class GameManager : MonoBehaviour
+{
+}
