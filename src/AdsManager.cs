@@ -294,33 +294,31 @@ public class AdsManager : MonoBehaviour
 				// 3GS、4、4S
 				C_AdsDeviceInfo.iWDensity = 320;
 				C_AdsDeviceInfo.iHDensity = 480;
-				// This is integer division, so the ratio is always a whole number. A width of 375
-				// or 414 still gives 1 and never 1.17 or 1.29.
-				C_AdsDeviceInfo.fRatioCalc = (C_AdsDeviceInfo.iWDensity) / 320;
+				C_AdsDeviceInfo.fRatioCalc = (C_AdsDeviceInfo.iWDensity) / 320f;
 			} else if (wWidth == 640 && wHeight == 960) {
 				// 3GS、4、4S
 				C_AdsDeviceInfo.iWDensity = 320;
 				C_AdsDeviceInfo.iHDensity = 480;
-				C_AdsDeviceInfo.fRatioCalc = (C_AdsDeviceInfo.iWDensity) / 320;
+				C_AdsDeviceInfo.fRatioCalc = (C_AdsDeviceInfo.iWDensity) / 320f;
 			} else if (wWidth == 640 && wHeight == 1136) {
 				// 5、5S、SE
 				C_AdsDeviceInfo.iWDensity = 320;
 				C_AdsDeviceInfo.iHDensity = 568;
-				C_AdsDeviceInfo.fRatioCalc = (C_AdsDeviceInfo.iWDensity) / 320;
+				C_AdsDeviceInfo.fRatioCalc = (C_AdsDeviceInfo.iWDensity) / 320f;
 			} else if (wWidth == 750 && wHeight == 1334) {
 				// 6、6S、7、8
 				C_AdsDeviceInfo.iWDensity = 375;
 				C_AdsDeviceInfo.iHDensity = 667;
-				C_AdsDeviceInfo.fRatioCalc = (C_AdsDeviceInfo.iWDensity) / 320;
+				C_AdsDeviceInfo.fRatioCalc = (C_AdsDeviceInfo.iWDensity) / 320f;
 			} else if (wWidth == 1080 && wHeight == 1920) {
 				// 6P、6SP、7P、8P
 				C_AdsDeviceInfo.iWDensity = 414;
 				C_AdsDeviceInfo.iHDensity = 736;
-				C_AdsDeviceInfo.fRatioCalc = (C_AdsDeviceInfo.iWDensity) / 320;
+				C_AdsDeviceInfo.fRatioCalc = (C_AdsDeviceInfo.iWDensity) / 320f;
 			} else {
 				C_AdsDeviceInfo.iWDensity = 320;
 				C_AdsDeviceInfo.iHDensity = 568;
-				C_AdsDeviceInfo.fRatioCalc = (C_AdsDeviceInfo.iWDensity) / 320;
+				C_AdsDeviceInfo.fRatioCalc = (C_AdsDeviceInfo.iWDensity) / 320f;
 			}
 		}
 	}
@@ -409,9 +407,15 @@ public class AdsManager : MonoBehaviour
 	}
 	
 	public void testCtrlWall(string[] strArr){
+		ctrlShowWall();
 	}
 	
 	public void testWallAdn(string[] strArr){
+		switch(strArr[0]){
+			case "AP":
+				C_AdsWall.gcAdsWall.setShow();
+			break;
+		}
 	}
 
 	public void testCtrlVideo(string[] strArr){

@@ -60,16 +60,16 @@ public class AdsManagerIcon : MonoBehaviour {
 		// Index 0 takes a TOP or BOTTOM value and index 1 takes the horizontal one.
 		C_AdsDataIcon.gcNend.gravity = new NendUnityPlugin.Common.Gravity[2];
 		if(C_AdsDataIcon.E_AdsPosH == AdsDataClass.enumAdsPosH.TOP){
-			C_AdsDataIcon.gcNend.gravity[0] = NendUnityPlugin.Common.Gravity.BOTTOM;
-		}else{
 			C_AdsDataIcon.gcNend.gravity[0] = NendUnityPlugin.Common.Gravity.TOP;
+		}else{
+			C_AdsDataIcon.gcNend.gravity[0] = NendUnityPlugin.Common.Gravity.BOTTOM;
 		}
 		if(C_AdsDataIcon.E_AdsPosW == AdsDataClass.enumAdsPosW.LEFT){
 			C_AdsDataIcon.gcNend.gravity[1] = NendUnityPlugin.Common.Gravity.LEFT;
 		}else if(C_AdsDataIcon.E_AdsPosW == AdsDataClass.enumAdsPosW.RIGHT){
 			C_AdsDataIcon.gcNend.gravity[1] = NendUnityPlugin.Common.Gravity.RIGHT;
 		}else{
-			C_AdsDataIcon.gcNend.gravity[1] = NendUnityPlugin.Common.Gravity.CENTER_VERTICAL;
+			C_AdsDataIcon.gcNend.gravity[1] = NendUnityPlugin.Common.Gravity.CENTER_HORIZONTAL;
 		}
 
 		float floatMarginTop = C_AdsDataIcon.iMarginTop;

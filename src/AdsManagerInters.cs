@@ -42,8 +42,8 @@ public class AdsManagerInters : MonoBehaviour {
 				// GetKey stays true on every frame the key is held, so without this flag an ad
 				// would be requested each frame.
 				bUpdateExec = true;
-				C_AdsDataInters.bOnDisp = true;
 				if( C_AdsDataInters.bUseZucks ){
+					C_AdsDataInters.bOnDisp = true;
 					// The exit ad goes straight to Zucks with no wait and is not counted against
 					// iFrequency.
 					StartCoroutine(scSetShow("Zucks",0f) );

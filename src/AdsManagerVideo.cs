@@ -39,10 +39,7 @@ public class AdsManagerVideo : MonoBehaviour {
 
 	// ■ｍ■ Awake
 	void	Awake(){
-		// The GameObject name is passed to the AP plugin as the callback receiver, so renaming the
-		// object breaks its callbacks.
 		DontDestroyOnLoad(this);
-		ObjectName = this.name;
 	}
 
 
@@ -188,6 +185,9 @@ public class AdsManagerVideo : MonoBehaviour {
 			return;
 		}
 		bIsAPExec			= true;
+		// The GameObject name is passed to the AP plugin as the callback receiver. It is taken here,
+		// after AdsManager has renamed the clone.
+		ObjectName = this.name;
 		// Clearing these stops a success left from an earlier run from skipping the waits below.
 		bAPIsLoadedTriggerSuccess	= false;
 		bAPIsInitSuccess	= false;

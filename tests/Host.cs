@@ -8,12 +8,17 @@ static class Host
 {
 	public const float fFrame = 0.1f;
 
+	public static readonly string strServerUrl = new Uri(Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/server/"))).AbsoluteUri;
+
 	public static AdsManager Start(string strUrl = null, Action<AdsManager> setUp = null)
 	{
 		EngineHost.Reset(Path.Combine(Path.GetTempPath(), "AdsTests", Guid.NewGuid().ToString("N")));
-		AdsManager gcAds = Scene.Build(strUrl, setUp);
-		EngineHost.Frame(fFrame);
-		return gcAds;
+		return Scene.Build(strUrl, setUp);
+	}
+
+	public static void Run(float fSeconds)
+	{
+		EngineHost.Run(fSeconds, fFrame);
 	}
 
 	public static int Count(string strPrefix)
@@ -21,4 +26,8 @@ static class Host
 		return EngineHost.C_Log.Count(strLine => strLine.StartsWith(strPrefix));
 	}
 
+	public static T Prefab<T>(GameObject go) where T : Component
+	{
+		return go.GetComponent<T>();
+	}
 }

@@ -3,12 +3,9 @@ using Xunit;
 
 public class IntersTests
 {
-	const string strShown = "[Nend] interstitial show";
-	const string strZucksShown = "[Zucks] interstitial show";
-
 	static int Shown()
 	{
-		return Host.Count(strShown) + Host.Count(strZucksShown);
+		return Host.Count("[Nend] interstitial show") + Host.Count("[Zucks] interstitial show");
 	}
 
 	[Fact]
@@ -17,13 +14,39 @@ public class IntersTests
 		AdsManager gcAds = Host.Start();
 		gcAds.ctrlShowInters();
 		gcAds.ctrlShowInters();
-		EngineHost.Run(5f, Host.fFrame);
+		Host.Run(5f);
 		Assert.Equal(0, Shown());
 
 		gcAds.ctrlShowInters();
-		EngineHost.Run(1.3f, Host.fFrame);
+		Host.Run(1.3f);
 		Assert.Equal(0, Shown());
-		EngineHost.Run(0.2f, Host.fFrame);
+		Host.Run(0.2f);
 		Assert.Equal(1, Shown());
+	}
+
+	[Fact]
+	public void EscapeWithZucksOffAsksNendAndLaterRequestsStillShow()
+	{
+		AdsManager gcAds = Host.Start(null, gc => Host.Prefab<AdsManagerInters>(gc.C_AdsInters.goAdsInters).C_AdsDataInters.ZucksMediaID_Android = null);
+		EngineHost.C_KeysHeld.Add(KeyCode.Escape);
+		EngineHost.Frame(Host.fFrame);
+		EngineHost.C_KeysHeld.Clear();
+		Host.Run(0.1f);
+		Assert.Equal(1, Host.Count("[Nend] interstitial show"));
+
+		gcAds.ctrlShowInters(false, 0f);
+		Host.Run(2f);
+		EngineHost.C_KeysHeld.Add(KeyCode.Home);
+		Host.Run(0.2f);
+		Assert.Equal(3, Host.Count("[Nend] interstitial show"));
+	}
+
+	[Fact]
+	public void EscapeWithZucksOnShowsZucksAtOnce()
+	{
+		Host.Start();
+		EngineHost.C_KeysHeld.Add(KeyCode.Escape);
+		Host.Run(0.2f);
+		Assert.Equal(1, Host.Count("[Zucks] interstitial show"));
 	}
 }
