@@ -25,9 +25,4 @@ static class Host
 	{
 		return EngineHost.C_Log.Count(strLine => strLine.StartsWith(strPrefix));
 	}
-
-	public static T Prefab<T>(GameObject go) where T : Component
-	{
-		return go.GetComponent<T>();
-	}
 }

@@ -12,7 +12,7 @@ public class IconTests
 
 	static AdsManager Start(System.Action<AdsDataClass.AdsDataIcon> setUp)
 	{
-		return Host.Start(null, gc => setUp(Host.Prefab<AdsManagerIcon>(gc.CArr_AdsIcon[0].goAdsIcon).C_AdsDataIcon));
+		return Host.Start(null, gc => setUp(gc.CArr_AdsIcon[0].goAdsIcon.GetComponent<AdsManagerIcon>().C_AdsDataIcon));
 	}
 
 	[Fact]

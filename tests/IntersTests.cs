@@ -27,7 +27,7 @@ public class IntersTests
 	[Fact]
 	public void EscapeWithZucksOffAsksNendAndLaterRequestsStillShow()
 	{
-		AdsManager gcAds = Host.Start(null, gc => Host.Prefab<AdsManagerInters>(gc.C_AdsInters.goAdsInters).C_AdsDataInters.ZucksMediaID_Android = null);
+		AdsManager gcAds = Host.Start(null, gc => gc.C_AdsInters.goAdsInters.GetComponent<AdsManagerInters>().C_AdsDataInters.ZucksMediaID_Android = null);
 		EngineHost.C_KeysHeld.Add(KeyCode.Escape);
 		EngineHost.Frame(Host.fFrame);
 		EngineHost.C_KeysHeld.Clear();

@@ -36,12 +36,7 @@ namespace UnityEngine
 			goClone.tag = goOriginal.tag;
 			foreach (Component gc in goOriginal.C_Components)
 			{
-				Component gcClone = (Component)Activator.CreateInstance(gc.GetType());
-				foreach (FieldInfo field in gc.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-				{
-					field.SetValue(gcClone, CopyValue(field.GetValue(gc)));
-				}
-				goClone.Attach(gcClone, false);
+				goClone.Attach((Component)CopyFields(gc), false);
 			}
 			foreach (Component gc in goClone.C_Components.ToArray())
 			{
@@ -63,10 +58,16 @@ namespace UnityEngine
 			{
 				return value;
 			}
-			object copy = Activator.CreateInstance(value.GetType());
-			foreach (FieldInfo field in value.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			return CopyFields(value);
+		}
+
+		// A new object of the same type with each public field copied by CopyValue.
+		static object CopyFields(object original)
+		{
+			object copy = Activator.CreateInstance(original.GetType());
+			foreach (FieldInfo field in original.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
-				field.SetValue(copy, CopyValue(field.GetValue(value)));
+				field.SetValue(copy, CopyValue(field.GetValue(original)));
 			}
 			return copy;
 		}
