@@ -66,10 +66,10 @@ public class AdsManager : MonoBehaviour
 		AdsManagerInstance = this;
 		DontDestroyOnLoad(this.gameObject);
 
-		// These arrays are sized from the inspector count and not from CArr_AdsBanner. AdAwake
-		// replays every entry, so the two lengths are expected to match.
-		bAwakeLastShowBanner = new bool[iBannerNumInspector];
-		bAwakeLastShowIcon = new bool[iIconNumInspector];
+		// These arrays are sized from CArr_AdsBanner and CArr_AdsIcon, so every slot that
+		// ctrlShowBanner and ctrlShowIcon accept has an entry for AdAwake to replay.
+		bAwakeLastShowBanner = new bool[CArr_AdsBanner.Length];
+		bAwakeLastShowIcon = new bool[CArr_AdsIcon.Length];
 
 		if(goFelloPush != null) {
 			goTmp = Instantiate(goFelloPush) as GameObject;
@@ -148,13 +148,16 @@ public class AdsManager : MonoBehaviour
 
 	public void AdAwake(){
 		for(int i = 0; i < this.CArr_AdsBanner.Length; i++){
-			// Each entry is dereferenced without a null check. A slot whose goAdsBanner was left
-			// empty keeps a null component and throws here.
-			this.CArr_AdsBanner[i].gcAdsBanner.AwakeBanner();
+			// A slot whose goAdsBanner was left empty keeps a null component and is skipped.
+			if(this.CArr_AdsBanner[i].gcAdsBanner != null){
+				this.CArr_AdsBanner[i].gcAdsBanner.AwakeBanner();
+			}
 		}
 
 		for(int i = 0; i < this.CArr_AdsIcon.Length; i++){
-			this.CArr_AdsIcon[i].gcAdsIcon.AwakeIcon();
+			if(this.CArr_AdsIcon[i].gcAdsIcon != null){
+				this.CArr_AdsIcon[i].gcAdsIcon.AwakeIcon();
+			}
 		}
 		
 		if(C_AdsInters.gcAdsInters != null){
@@ -183,6 +186,7 @@ public class AdsManager : MonoBehaviour
 		if(CArr_AdsBanner.Length < iTarget) return;
 
 		if (bAdAwake) {
+			if (CArr_AdsBanner [iTarget - 1].gcAdsBanner == null) return;
 			if (bShow) {
 				CArr_AdsBanner [iTarget - 1].gcAdsBanner.setDispersion ();
 			} else {
@@ -200,6 +204,7 @@ public class AdsManager : MonoBehaviour
 		if(CArr_AdsIcon.Length < iTarget) return;
 
 		if (bAdAwake) {
+			if (CArr_AdsIcon [iTarget - 1].gcAdsIcon == null) return;
 			if (bShow) {
 				CArr_AdsIcon [iTarget - 1].gcAdsIcon.setDispersion ();
 			} else {

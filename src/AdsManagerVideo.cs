@@ -90,7 +90,7 @@ public class AdsManagerVideo : MonoBehaviour {
 			};
 			Advertisement.Show (null, options);
 		} else {
-			GUI.Label( new Rect( 0,0,640,100 ), "UnityAds Not Ready" );
+			Debug.Log( "UnityAds Not Ready" );
 		}
 	}
 
@@ -179,8 +179,8 @@ public class AdsManagerVideo : MonoBehaviour {
 	
 	// ●　APPlay
 	public void	APPlay() {
-		// bIsAPExec blocks overlapping plays. The init timeout and every terminal play callback
-		// clear it.
+		// bIsAPExec blocks overlapping plays. The init and trigger timeouts and every terminal play
+		// callback clear it.
 		if( bIsAPExec ){
 			return;
 		}
@@ -216,12 +216,17 @@ public class AdsManagerVideo : MonoBehaviour {
 		}
 		
 		int		itest = 0;
-		// There is no retry limit here. The trigger is requested again every 0.5s until its
-		// success callback fires.
-		while( !bAPIsLoadedTriggerSuccess ) {
+		// The trigger is requested again every 0.5s until its success callback fires, at most
+		// iAPInitTryMaxNum times as for init; then the play is given up.
+		while( !bAPIsLoadedTriggerSuccess && itest < C_AdsDataVideo.iAPInitTryMaxNum ) {
 			APLoadTrigger();
 			itest++;
 			yield return new WaitForSeconds(0.5f);
+		}
+		
+		if( !bAPIsLoadedTriggerSuccess ) {
+			bIsAPExec			= false;
+			yield break;
 		}
 		
 		Screen.orientation				= ScreenOrientation.AutoRotation;

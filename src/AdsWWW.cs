@@ -36,7 +36,7 @@ public class AdsWWW : MonoBehaviour
 		while(!www.isDone)
 		{
 			// Stops waiting once fTimeOut seconds pass even if the request is unfinished, so
-			// callers must still check error and text.
+			// callers check isDone as well as error before they read text.
 			if(Time.time - fRequestTime < fTimeOut) yield return null;
 			else break;
 		}
@@ -82,13 +82,15 @@ public class AdsWWW : MonoBehaviour
 		
 		if(bDebugLog) Debug.Log("iFileVer => " + iFileVer);
 		
+		// The server's version, or the stored one when the version request fails.
+		int iServerVer = iFileVer;
 		bool bChkLocal = false;
 		bool bFileLoad = false;
 
 		// ローカルファイルとの比較
 		yield return StartCoroutine(ResponceCheckForTimeOutWWW(wwwVer, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
 		
-		if(wwwVer.error != null)
+		if(!wwwVer.isDone || wwwVer.error != null)
 		{
 			if(bDebugLog) Debug.Log("Ver Connect Failded");
 
@@ -107,7 +109,8 @@ public class AdsWWW : MonoBehaviour
 
 			// A non-numeric version body makes int.Parse throw and end the coroutine before
 			// AdAwake runs.
-			if(int.Parse(wwwVer.text) <= iFileVer)
+			iServerVer = int.Parse(wwwVer.text);
+			if(iServerVer <= iFileVer)
 			{
 				if(bDebugLog) Debug.Log("Local Success Start");
 				bChkLocal = true;
@@ -121,7 +124,7 @@ public class AdsWWW : MonoBehaviour
 			www = new WWW("file://" + Application.temporaryCachePath + "/" + AdsManager.instance.C_AdsWWWInfo.Setting);
 			yield return StartCoroutine(ResponceCheckForTimeOutWWW(www, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
 			
-			if(www.error != null)
+			if(!www.isDone || www.error != null)
 			{
 				if(bDebugLog) Debug.Log("Local Connect Failed");
 				bFileLoad = false;
@@ -142,7 +145,7 @@ public class AdsWWW : MonoBehaviour
 			if(bDebugLog) Debug.Log("Json ConnectURL => " + AdsManager.instance.C_AdsWWWInfo.URL + AdsManager.instance.C_AdsWWWInfo.Setting);
 			www = new WWW(AdsManager.instance.C_AdsWWWInfo.URL + AdsManager.instance.C_AdsWWWInfo.Setting);
 			yield return StartCoroutine(ResponceCheckForTimeOutWWW(www, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
-			if(www.error != null)
+			if(!www.isDone || www.error != null)
 			{
 				if(bDebugLog) Debug.Log("Json Connect Failed");
 				AdsManager.instance.AdAwake();
@@ -159,13 +162,13 @@ public class AdsWWW : MonoBehaviour
 			if(AdsManager.instance.C_AdsWWWInfo.bModeDev)
 			{
 				// The version is stored only after the file is written, so a failed write leaves
-				// the old version in place. If the version request failed and the cache read
-				// failed too, wwwVer.text is not a number and this parse throws.
-				PlayerPrefs.SetInt("AdsVer_AndroidDev", int.Parse(wwwVer.text));
+				// the old version in place. If the version request failed, the stored version is
+				// kept.
+				PlayerPrefs.SetInt("AdsVer_AndroidDev", iServerVer);
 			}
 			else
 			{
-				PlayerPrefs.SetInt("AdsVer_AndroidPub", int.Parse(wwwVer.text));
+				PlayerPrefs.SetInt("AdsVer_AndroidPub", iServerVer);
 			}
 			PlayerPrefs.Save();
 		}
@@ -183,9 +186,9 @@ public class AdsWWW : MonoBehaviour
 			case "banner":
 				iNum = (int)C_adsData.number;
 				// number is 1-based; for example number 2 writes CArr_AdsBanner[1]. Numbers above
-				// the inspector count are skipped, but 0 or a negative number gives an index out
-				// of range.
-				if(iNum <= AdsManager.instance.iBannerNumInspector)
+				// the slot count and empty slots are skipped, but 0 or a negative number gives an
+				// index out of range.
+				if(iNum <= AdsManager.instance.CArr_AdsBanner.Length && AdsManager.instance.CArr_AdsBanner[iNum-1].gcAdsBanner != null)
 				{
 					AdsManager.instance.CArr_AdsBanner[iNum-1].gcAdsBanner.C_AdsDataBanner.fSwitchTime = (float)C_adsData.switchTime;
 					

@@ -53,6 +53,23 @@ public class BannerTests
 	}
 
 	[Fact]
+	public void EmptySlotsAreSkippedAndEverySlotOfTheArrayTakesRequestsAndSettings()
+	{
+		AdsManager gcAds = Host.Start(Host.strServerUrl, gc => {
+			gc.iBannerNumInspector = 0;
+			gc.CArr_AdsBanner[0].goAdsBanner = null;
+		});
+		gcAds.ctrlShowBanner(1, true);
+		gcAds.ctrlShowBanner(2, true);
+		Host.Run(0.5f);
+		Assert.Equal(30f, Banner(gcAds, 1).fSwitchTime);
+		Assert.Equal(1, Host.Count("[Nend] show banner SP spot 1002"));
+		Assert.Equal(1, Host.Count("[Nend] interstitial load"));
+		gcAds.ctrlShowBanner(1, true);
+		Assert.Equal(1, Host.Count("[Nend] show banner"));
+	}
+
+	[Fact]
 	public void OnlyTheMarginBeyondThePinchIsScaled()
 	{
 		AdsManager gcAds = Host.Start();

@@ -36,6 +36,19 @@ public class RemoteTests
 	}
 
 	[Fact]
+	public void WithoutTheVersionFileOrACacheTheSettingsAreDownloadedAndTheStoredVersionKept()
+	{
+		string strFolder = Path.Combine(Path.GetTempPath(), "AdsTests", "NoVersion");
+		Directory.CreateDirectory(Path.Combine(strFolder, "Pub"));
+		File.Copy(new System.Uri(Host.strServerUrl + "Pub/Android_Setting.xml").LocalPath, Path.Combine(strFolder, "Pub", "Android_Setting.xml"), true);
+		AdsManager gcAds = Host.Start(new System.Uri(strFolder + "/").AbsoluteUri, gc => PlayerPrefs.SetInt("AdsVer_AndroidPub", 1));
+		Host.Run(1f);
+		Assert.Equal(2, gcAds.C_AdsInters.gcAdsInters.C_AdsDataInters.iFrequency);
+		Assert.Equal(1, Host.Count("[Nend] interstitial load"));
+		Assert.Equal(1, PlayerPrefs.GetInt("AdsVer_AndroidPub", 0));
+	}
+
+	[Fact]
 	public void WithoutServerOrStoredVersionTheAdsStartWithTheSceneValuesAndReplayRequests()
 	{
 		AdsManager gcAds = Host.Start("file:///nonexistent/");

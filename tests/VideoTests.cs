@@ -42,6 +42,23 @@ public class VideoTests
 	}
 
 	[Fact]
+	public void AnApPlayWhoseTriggerNeverLoadsIsGivenUpAndTheNextPlays()
+	{
+		AdsManager gcAds = Host.Start(null, gc => gc.C_AdsVideo.goAdsVideo.GetComponent<AdsManagerVideo>().C_AdsDataVideo.APTriggerKey_Android = null);
+		gcAds.testCtrlVideo(new[] { "AP" });
+		Host.Run(5f);
+		Assert.Equal(0, Host.Count("[AP] video"));
+
+		gcAds.C_AdsVideo.gcAdsVideo.C_AdsDataVideo.APTriggerKey_Android = "ap-trigger-key";
+		Host.Run(2f);
+		Assert.Equal(0, Host.Count("[AP] video"));
+		gcAds.testCtrlVideo(new[] { "AP" });
+		Host.Run(2f);
+		Assert.Equal(1, Host.Count("[AP] video"));
+		Assert.Equal(1, SuperFever());
+	}
+
+	[Fact]
 	public void OnlyAFinishedUnityAdsVideoRewards()
 	{
 		AdsManager gcAds = Host.Start();
